@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// Sound helper that plays the "Blaster" clip from Resources with random pitch and volume on a
+/// fresh AudioSource.
+/// </summary>
+public class Blaster : MonoBehaviour
+{
+    public PlayingMode playingMode = PlayingMode.Shuffle;
+
+    [Range(0f, 1f)]
+    public float minVolume = 0f;
+
+    [Range(0f, 1f)]
+    public float maxVolume = 1f;
+
+    [Range(0f, 2f)]
+    public float maxPitchVariation = 1f;
+
+    /// <summary>
+    /// Sound effects to play
+    /// </summary>
+    AudioClip[] audioClips;
+
+    /// <summary>
+    /// Used to record the playback history of sound effects.
+    /// </summary>
+    int lastIndex = -1;
+
+    void Start()
+    {
+        // Only one clip is loaded, so every mode ends up on index 0.
+        audioClips = new AudioClip[1];
+        audioClips[0] = Resources.Load<AudioClip>("Blaster");
+    }
+
+    /// <summary>
+    /// Parameterized playback of AudioClip array
+    /// </summary>
+    public void PlaySFX()
+    {
+        switch (playingMode)
+        {
+            case PlayingMode.Sequential:
+                lastIndex++;
+                if (lastIndex == audioClips.Length)
+                {
+                    lastIndex = 0;
+                }
+                break;
+            case PlayingMode.Shuffle:
+                var _lastIndex = lastIndex;
+                // With one clip this loop runs once; it only loops again when the same index is
+                // drawn.
+                while (lastIndex == _lastIndex)
+                {
+                    _lastIndex = lastIndex;
+                    var _randomIndex = Random.Range(0, audioClips.Length);
+                    lastIndex = _randomIndex;
+                }
+                break;
+            case PlayingMode.FullRandom:
+                lastIndex = Random.Range(0, audioClips.Length);
+                break;
+        }
+
+        var audioSource = gameObject.AddComponent<AudioSource>();
+        // Pitch is 2 raised to a value in plus or minus maxPitchVariation, e.g. 1 gives pitch 0.5
+        // to 2, up to an octave either way.
+        audioSource.pitch = Mathf.Pow(2.0f, (maxPitchVariation * (2 * Random.value - 1f)));
+        // Volume is spread evenly between minVolume and maxVolume.
+        audioSource.volume = minVolume + (maxVolume - minVolume) * (Random.value);
+        audioSource.loop = false;
+        audioSource.clip = audioClips[lastIndex];
+        audioSource.Play();
+        if (!audioSource.loop)
+        {
+            // Each call adds its own AudioSource, removed when the clip length elapses, so
+            // overlapping plays do not cut each other off.
+            Destroy(audioSource, audioClips[lastIndex].length);
+        }
+    }
+
+    /// <summary>
+    /// Erase all AudioSource components.
+    /// </summary>
+    void StopLoops()
+    {
+        foreach (var audioSource in gameObject.GetComponents<AudioSource>())
+        {
+            Destroy(audioSource);
+        }
+    }
+
+    public enum PlayingMode
+    {
+        Sequential,
+        Shuffle,
+        FullRandom,
+    }
+}
