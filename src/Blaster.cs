@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sound helper that plays the "Blaster" clip from Resources with random pitch and volume on a
-/// fresh AudioSource.
+/// Sound helper that plays the clip named after its class ("Blaster" here, and so on for the
+/// classes derived from it) from Resources with random pitch and volume on a fresh AudioSource.
 /// </summary>
 public class Blaster : MonoBehaviour
 {
@@ -31,7 +31,7 @@ public class Blaster : MonoBehaviour
     {
         // Only one clip is loaded, so every mode ends up on index 0.
         audioClips = new AudioClip[1];
-        audioClips[0] = Resources.Load<AudioClip>("Blaster");
+        audioClips[0] = Resources.Load<AudioClip>(GetType().Name);
     }
 
     /// <summary>
@@ -50,9 +50,9 @@ public class Blaster : MonoBehaviour
                 break;
             case PlayingMode.Shuffle:
                 var _lastIndex = lastIndex;
-                // With one clip this loop runs once; it only loops again when the same index is
-                // drawn.
-                while (lastIndex == _lastIndex)
+                // Draws until the index differs from the last one; with one clip that can never
+                // happen, so once index 0 has been drawn the loop is skipped and it plays again.
+                while (lastIndex == _lastIndex && (_lastIndex < 0 || audioClips.Length > 1))
                 {
                     _lastIndex = lastIndex;
                     var _randomIndex = Random.Range(0, audioClips.Length);

@@ -174,10 +174,10 @@ public class Enemy : MonoBehaviour
         if (collider.CompareTag("PlayerShot"))
         {
             hp -= 1;
-            if (hp <= 0)
+            if (hp == 0)
             {
-                // Score is added before Destroy so each kill counts once even if several shots
-                // arrive in the same step.
+                // Checked with == so that only the shot that takes hp to 0 scores: Destroy waits
+                // for the end of the frame, and several shots may arrive in the same step.
                 gameSceneManagaer.AddScore();
                 Quaternion q = gameObject.transform.rotation;
                 Instantiate(explosion, m_Rigidbody.position, q);
