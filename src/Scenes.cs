@@ -83,6 +83,7 @@ public static class Scenes
         new GameObject("MapGenerator").AddComponent<MapGenerator>().map1 = ground;
         var trees = new GameObject("TreeGenerator").AddComponent<TreeGenerator>();
         trees.tree1 = trees.tree2 = trees.tree3 = trees.tree4 = tree;
+        // The field's static trigger boxes: built as a prefab is, then switched on.
         Prefab("BattleField_Inner", "BattleField_Inner", 20).SetActive(true);
         Prefab("BattleField", "BattleField", 40).SetActive(true);
         Prefab("BattleField_Outer", "BattleField_Outer", 60).SetActive(true);
