@@ -75,9 +75,9 @@ public class Blaster : MonoBehaviour
         audioSource.Play();
         if (!audioSource.loop)
         {
-            // Each call adds its own AudioSource, removed when the clip length elapses, so
-            // overlapping plays do not cut each other off.
-            Destroy(audioSource, audioClips[lastIndex].length);
+            // Each call adds its own AudioSource, removed once the clip has played at its pitch
+            // (length / pitch), so overlapping plays do not cut each other off.
+            Destroy(audioSource, audioClips[lastIndex].length / audioSource.pitch);
         }
     }
 

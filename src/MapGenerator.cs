@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Drops a new ground tile every 101 frames, so spacing depends on frame rate.
+/// Checks every 101 frames and drops a ground tile only while none is in the scene: MapController
+/// wraps a tile back instead of removing it, so the one tile serves for the whole game.
 /// </summary>
 public class MapGenerator : MonoBehaviour
 {
@@ -19,7 +20,7 @@ public class MapGenerator : MonoBehaviour
     void Update()
     {
         Quaternion q = Quaternion.Euler(0, 0, 0);
-        if (count == 0)
+        if (count == 0 && FindObjectOfType(typeof(MapController)) == null)
         {
             Vector3 pos = new Vector3(0, -15, 15);
             Instantiate(map1, pos, q);

@@ -305,6 +305,8 @@ public class GameTests
             }
         }
         Assert.True(wrapped, "the ground never wrapped");
+        // The wrapped tile serves on; no more tiles pile up.
+        Assert.Same(ground, All<MapController>().Single());
         Assert.NotNull(tree);
         Assert.DoesNotContain(tree, All<RunningTree>());
         Assert.True(treeZ < -20, "the tree was removed inside the field");
