@@ -77,7 +77,7 @@ public class GameTests
         => Assert.True((expected - actual).magnitude < tolerance, $"({actual.x}, {actual.y}, {actual.z})");
 
     [Fact]
-    public async Task J1_Fire3OnTheTitlePlaysConfirmAndLoadsTheGameOneSecondLater()
+    public async Task Fire3OnTheTitlePlaysConfirmAndLoadsTheGameOneSecondLater()
     {
         Load("TitleScene");
         Engine.Press("Fire3");
@@ -95,7 +95,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_TheAxesMoveAndTiltThePlayerInsideTheField()
+    public void TheAxesMoveAndTiltThePlayerInsideTheField()
     {
         LoadGame();
         var player = Find<Player>();
@@ -114,7 +114,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_Fire3FiresFourWavesOfFourShotsThatLeaveTheField()
+    public void Fire3FiresFourWavesOfFourShotsThatLeaveTheField()
     {
         LoadGame();
         Engine.Press("Fire3");
@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_EnemiesAppearEverySecondAtTheFarEdgeInThreeLanes()
+    public void EnemiesAppearEverySecondAtTheFarEdgeInThreeLanes()
     {
         LoadGame(enemies: true);
         Find<Player>().inbincibleTime = float.MaxValue;
@@ -155,7 +155,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_EnemiesWanderAndFireHomingShotsAndRocketsAtThePlayer()
+    public void EnemiesWanderAndFireHomingShotsAndRocketsAtThePlayer()
     {
         LoadGame();
         var player = Find<Player>();
@@ -205,7 +205,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_EachHitCostsOneHpAndTheKillCountsOnce()
+    public void EachHitCostsOneHpAndTheKillCountsOnce()
     {
         LoadGame();
         Find<Player>().inbincibleTime = float.MaxValue;
@@ -220,7 +220,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_AHitCostsALifeAndABlueInvinciblePlayerDriftsIn()
+    public void AHitCostsALifeAndABlueInvinciblePlayerDriftsIn()
     {
         LoadGame();
         Run(1.1f);
@@ -242,7 +242,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_TheLastLifeShowsTheSavedScoreThenFire3ReturnsToTheTitle()
+    public void TheLastLifeShowsTheSavedScoreThenFire3ReturnsToTheTitle()
     {
         LoadGame();
         // One more kill than any score saved before, so the score shown must be this game's.
@@ -265,7 +265,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_TheHudShowsKillsLivesAndTime()
+    public void TheHudShowsKillsLivesAndTime()
     {
         LoadGame();
         var time = Find<TimeCounter>().GetComponent<Text>();
@@ -279,7 +279,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_GroundWrapsAndTreesScrollAwayAndAreRemoved()
+    public void GroundWrapsAndTreesScrollAwayAndAreRemoved()
     {
         LoadGame();
         MapController ground = null;
