@@ -49,14 +49,13 @@ public class Blaster : MonoBehaviour
                 }
                 break;
             case PlayingMode.Shuffle:
-                var _lastIndex = lastIndex;
+                var previousIndex = lastIndex;
                 // Draws until the index differs from the last one; with one clip that can never
                 // happen, so once index 0 has been drawn the loop is skipped and it plays again.
-                while (lastIndex == _lastIndex && (_lastIndex < 0 || audioClips.Length > 1))
+                while (lastIndex == previousIndex && (previousIndex < 0 || audioClips.Length > 1))
                 {
-                    _lastIndex = lastIndex;
-                    var _randomIndex = Random.Range(0, audioClips.Length);
-                    lastIndex = _randomIndex;
+                    previousIndex = lastIndex;
+                    lastIndex = Random.Range(0, audioClips.Length);
                 }
                 break;
             case PlayingMode.FullRandom:
