@@ -40,8 +40,7 @@ public class EnemyShot : MonoBehaviour
             // Direction from the player to the shot, normalised; the shot travels along -forward,
             // so turning forward toward this vector aims the travel at the player.
             Vector3 distanceVector = m_Rigidbody.position - playerPosition;
-            float v = distanceVector.magnitude;
-            distanceVector /= v;
+            distanceVector /= distanceVector.magnitude;
             Vector3 angleVelocity = Vector3.Cross(velocity, distanceVector);
             // Cross product of unit vectors is at most 1, so the turn rate before clamping reaches
             // at most PI rad/s.
@@ -80,7 +79,7 @@ public class EnemyShot : MonoBehaviour
     {
         if (collider.CompareTag("BattleField"))
         {
-            // Leaving the inner field ends homing; leaving the outer field removes the shot.
+            // Leaving BattleField ends homing; leaving BattleField_Outer removes the shot.
             isFocusing = false;
         }
         if (collider.CompareTag("BattleField_Outer"))
