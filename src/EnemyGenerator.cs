@@ -47,9 +47,8 @@ public class EnemyGenerator : MonoBehaviour
 
             if (makePosition != null)
             {
-                Vector3 pos = makePosition ?? new Vector3(0, 0, 0);
                 Quaternion q = gameObject.transform.rotation;
-                Instantiate(enemy, pos, q);
+                Instantiate(enemy, makePosition.Value, q);
             }
         }
     }
