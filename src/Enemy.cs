@@ -127,7 +127,7 @@ public class Enemy : MonoBehaviour
         }
         // Yaw in degrees from the flat direction, e.g. (1, 0, 1) normalised gives Atan2(0.707,
         // 0.707) = 45.
-        float xAngle = Mathf.Atan2(shotSpeedVector.x, shotSpeedVector.z) * 180 / Mathf.PI;
+        float yAngle = Mathf.Atan2(shotSpeedVector.x, shotSpeedVector.z) * 180 / Mathf.PI;
 
         Quaternion q = gameObject.transform.rotation;
         Instantiate(
@@ -137,7 +137,7 @@ public class Enemy : MonoBehaviour
             ).GetComponent<EnemyRocket>().
             Init(
                 shotSpeedVector,
-                new Vector3(0, xAngle, 0)
+                new Vector3(0, yAngle, 0)
             );
         // Cooldown before the next volley may start.
         yield return new WaitForSeconds(2f);
